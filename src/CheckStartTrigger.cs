@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class CheckStartTrigger : MonoBehaviour
+{
+	public GUI_ingame guiingame;
+
+	// Use this for initialization
+	void Start () 
+	{
+		guiingame = Camera.main.transform.GetComponent<GUI_ingame>();
+	}
+	
+	/// <summary>
+	/// Only the chassis entering sets start; other colliders are ignored.
+	/// </summary>
+	void OnTriggerEnter (Collider col)
+	{
+		if (col.transform.tag == "PlayerChassis")
+		{
+			guiingame.start = true;
+		}
+
+	}
+}
