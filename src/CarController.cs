@@ -57,7 +57,7 @@ public class CarController : MonoBehaviour {
     public bool touchbreak;
     public bool touchsteerleft;
     public bool touchsteerright;
-    bool touchwheel, gaspedalpushplayed, gaspedalreleasedplayed, breakpedalpushplayed, breakpedalreleasedplayed;
+    bool touchwheel, gaspedalpushplayed, gaspedalreleasedplayed = true, breakpedalpushplayed, breakpedalreleasedplayed = true;
     bool Touchcontrol = true;
     int touchID = -1;
     
@@ -118,8 +118,8 @@ public class CarController : MonoBehaviour {
         }
 
         // Runs before GetTouchInputs, so it reacts to last frame's pedal flags. Each clip plays
-        // once per press or release; both flags start false, so the release click plays once on
-        // the first frame.
+        // once per press or release; both released flags start true, so a release click follows
+        // only a press.
         if(guiingame.failed == false && settings && settings.soundon == true)
         {
             if (touchgas == true && gaspedalpushplayed == false)
@@ -289,7 +289,7 @@ public class CarController : MonoBehaviour {
             {
                 effects.PlayOneShot(hit3);
             }
-            if (force > 100.0f)
+            if (force >= 100.0f)
             {
                 effects.PlayOneShot(hit4);
             }

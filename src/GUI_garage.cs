@@ -831,14 +831,15 @@ void processSwipe2() {
 		if(Mathf.Abs(swipeEnd.x - swipeStart.x) < 10)
 		{
 			if(screencenterarea.Contains(swipeStart))
+			{
 				touchclicked = true;
 				
-				// The click sound plays for every such tap, whether or not it started in the
-				// center area.
+				// The click sound plays for a tap that started in the center area.
 				if (settings.soundon)
 				{
 					GetComponent<AudioSource>().PlayOneShot(clicksound);
 				}		
+			}
 			}
 				// swipeX is cleared on release so the camera nudge in Update goes back to zero.
 				swipeX = 0;

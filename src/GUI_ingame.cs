@@ -338,11 +338,11 @@ public class GUI_ingame : MonoBehaviour {
 			currentTimer += Time.deltaTime;
 
 		// The 50-coin win reward plays after the win panel sets cashiersoundplay. It waits until
-		// the audio source is idle and is paid at most once per load. A new record skips it as
-		// long as the record flag is set first. This branch runs only with sound on, so the payout
-		// is tied to that setting.
-		if (settings && settings.soundon && cashiersoundplay && !cashiersoundplayed && !recordcashiersoundplay && !GetComponent<AudioSource>().isPlaying) {
-			GetComponent<AudioSource>().PlayOneShot(cashiersound);
+		// the audio source is idle and is paid at most once per load. A new record skips it, since
+		// FixedUpdate sets the record flag first. Only the cashier sound needs sound on.
+		if (cashiersoundplay && !cashiersoundplayed && !recordcashiersoundplay && !GetComponent<AudioSource>().isPlaying) {
+			if (settings && settings.soundon)
+				GetComponent<AudioSource>().PlayOneShot(cashiersound);
 			coinscomponent.coinstoadd = 50;
 			localcoinstoadd += 50;
 			cashiersoundplayed = true;
@@ -376,6 +376,7 @@ public class GUI_ingame : MonoBehaviour {
             {
                 PlayerPrefs.SetFloat(Application.loadedLevelName, winTime);
                 timesaved = true;
+                recordcashiersoundplay = true;
             }
 		}
 
@@ -544,8 +545,6 @@ public class GUI_ingame : MonoBehaviour {
                 {
                     string currentTime = "NEW RECORD: " + string.Format("{0:00}:{1:00}:{2:000}", ct.Minutes, ct.Seconds, ct.Milliseconds);
 					newrecordtextstyle.fontSize = (int) (ratiox*45);
-					// This flag blocks the 50-coin branch only if it is set before that branch has
-					// paid out.
 					recordcashiersoundplay = true;
 					GUI.Label(endpanelRect, new GUIContent(currentTime), newrecordtextstyle);
                 }
