@@ -46,10 +46,10 @@ public static class Commands
 				Engine.Release(Key(w[1]));
 				break;
 			case "trigger":
-				Engine.Trigger(GameObject.Find(w[1]), GameObject.FindGameObjectWithTag("PlayerChassis").GetComponent<Collider>(), w[2] == "enter");
+				Engine.Trigger(Named(w[1]), Named("Chassis").GetComponent<Collider>(), w[2] == "enter");
 				break;
 			case "hit":
-				Engine.Hit(GameObject.Find("Player"), GameObject.Find("Terrain"), new Vector3(n(1), 0, 0));
+				Engine.Hit(Named("Player"), Named("Terrain"), new Vector3(n(1), 0, 0));
 				break;
 			case "ads":
 				Engine.skipNextAd = w[1] == "skip";
@@ -61,6 +61,13 @@ public static class Commands
 				Engine.Print("unknown command: " + w[0]);
 				break;
 		}
+	}
+
+	static GameObject Named(string name)
+	{
+		GameObject g = GameObject.Find(name);
+		if (!g) throw new ArgumentException("no object " + name + " in this scene");
+		return g;
 	}
 
 	static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }

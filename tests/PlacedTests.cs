@@ -33,8 +33,8 @@ public class PlacedTests : Play
 			follow3.zOffset = -3;
 		});
 		Run("frames 1");
-		Assert.Equal("(2, 1, -5)", follow2.transform.position.ToString());
-		Assert.Equal("(2, 12, 0)", follow3.transform.position.ToString());
+		Assert.Equal(new Vector3(2, 1, -5), follow2.transform.position);
+		Assert.Equal(new Vector3(2, 12, 0), follow3.transform.position);
 		Assert.Equal((float)System.Math.Sqrt(110), follow3.distance, 4);
 	}
 

@@ -105,7 +105,7 @@ public class RaceTests : Play
 		int mark = Engine.Output.Count;
 		Run("frames 1", "hit 5", "frames 1");
 		Assert.False(car.skid.isPlaying || car.idle.isPlaying || car.crowd.isPlaying || car.accelerate.isPlaying);
-		Assert.Empty(Since(mark).Where(l => l.StartsWith("audio:")));
+		Assert.DoesNotContain(Since(mark), l => l.StartsWith("audio:"));
 	}
 
 	[Fact]
@@ -140,7 +140,11 @@ public class RaceTests : Play
 	{
 		PlayerPrefs.SetInt("coins", 1000);
 		ToRace();
-		Run("trigger Start enter", "frames 100", "trigger Finish enter", "frames 120");
+		Run("trigger Start enter", "frames 100", "trigger Finish enter", "frames 10");
+		Assert.InRange(Find<coinscomp>("Coins").coins, 1005, 1010);
+		int mark = Engine.Output.Count;
+		Run("frames 110");
+		Assert.Single(Since(mark), l => l.Contains("Coins saved"));
 		Assert.Equal(2, PlayerPrefs.GetFloat("level01"), 1);
 		Assert.Contains(Engine.Drawn, i => i.text.StartsWith("NEW RECORD: 00:02:0"));
 		Assert.Equal(1100, PlayerPrefs.GetInt("coins"));

@@ -206,7 +206,7 @@ namespace UnityEngine
 			foreach (Routine r in routines.ToList())
 			{
 				AsyncOperation op = r.body.Current as AsyncOperation;
-				if (r.frame == frame || (op != null && !op.isDone)) continue;
+				if (r.owner && (r.frame == frame || (op != null && !op.isDone))) continue;
 				try { if (r.owner && r.body.MoveNext()) continue; }
 				catch (Exception e) { Fail(e); }
 				routines.Remove(r);
