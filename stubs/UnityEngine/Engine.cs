@@ -192,7 +192,7 @@ namespace UnityEngine
 			if (Time.timeScale != 0)
 			{
 				SendAll("FixedUpdate");
-				foreach (Rigidbody r in made.OfType<Rigidbody>().Where(r => r)) r.Step();
+				foreach (Rigidbody body in made.OfType<Rigidbody>().Where(b => b)) body.Step();
 				contacts.RemoveAll(p => !p[0] || !p[1]);
 				foreach (GameObject[] p in contacts.ToList())
 				{
