@@ -95,7 +95,7 @@ namespace UnityEngine
 
 		static void Switch(int level)
 		{
-			foreach (GameObject g in objects.ToList()) if (!g.destroyed && !g.transform.parent && !g.kept) g.Kill();
+			foreach (GameObject g in objects.ToList()) if (!g.transform.parent && !g.kept) g.Kill();
 			made.RemoveAll(c => !c);
 			Open(level);
 			foreach (MonoBehaviour m in made.OfType<MonoBehaviour>().ToList()) if (Alive(m)) Send(m, "OnLevelWasLoaded", level);
