@@ -155,10 +155,10 @@ public class CarController : MonoBehaviour {
         }
 
         // Restarts the loops every frame while allowed; the failed check keeps them stopped after
-        // a crash.
+        // a crash, and the win check keeps skid and accelerate stopped after a win.
         if (!guiingame.failed && settings && settings.soundon)
         {
-            if(skid.isPlaying == false)
+            if(skid.isPlaying == false && !guiingame.win)
             {
                 skid.Play();
             }
@@ -170,7 +170,7 @@ public class CarController : MonoBehaviour {
             {
                 crowd.Play();
             }
-            if (accelerate.isPlaying == false)
+            if (accelerate.isPlaying == false && !guiingame.win)
             {
                 accelerate.Play();
             }

@@ -359,9 +359,10 @@ public class GUI_ingame : MonoBehaviour {
 			recordcashiersoundplayed = true;
 		}
 
-		// The bonus sound plays once after the rewarded video finishes.
+		// The bonus sound plays once after the rewarded video finishes, and only with sound on.
 		if (bonuscoinsplay && !bonuscoinsplayed ) {
-			GetComponent<AudioSource>().PlayOneShot(cashiersound);
+			if (settings && settings.soundon)
+				GetComponent<AudioSource>().PlayOneShot(cashiersound);
 			bonuscoinsplayed = true;
 		}
     }

@@ -136,7 +136,7 @@ public class RaceTests : Play
 	}
 
 	[Fact]
-	public void ARecordIsSavedPaysOneHundredAndGoesToTheLeaderboardOnce()
+	public void ARecordIsSavedPaysOneHundredGoesToTheLeaderboardOnceAndStopsSkidAndAccelerate()
 	{
 		PlayerPrefs.SetInt("coins", 1000);
 		ToRace();
@@ -145,6 +145,9 @@ public class RaceTests : Play
 		int mark = Engine.Output.Count;
 		Run("frames 110");
 		Assert.Single(Since(mark), l => l.Contains("Coins saved"));
+		Assert.DoesNotContain(Since(mark), l => l == "audio: skid" || l == "audio: accelerate");
+		Assert.False(Car().skid.isPlaying || Car().accelerate.isPlaying);
+		Assert.True(Car().idle.isPlaying && Car().crowd.isPlaying);
 		Assert.Equal(2, PlayerPrefs.GetFloat("level01"), 1);
 		Assert.Contains(Engine.Drawn, i => i.text.StartsWith("NEW RECORD: 00:02:0"));
 		Assert.Equal(1100, PlayerPrefs.GetInt("coins"));
@@ -168,7 +171,7 @@ public class RaceTests : Play
 	}
 
 	[Fact]
-	public void QWinsAndOnlyAFinishedRewardedVideoPaysTheRaceCoinsAgain()
+	public void QWinsAndOnlyAFinishedRewardedVideoPaysTheRaceCoinsAgainEvenWithSoundOff()
 	{
 		ToRace();
 		Run("trigger Start enter", "frames 10", "key Q", "frames 110");
@@ -179,9 +182,11 @@ public class RaceTests : Play
 		Run("frames 110");
 		Assert.Contains("ad: rewardedVideo Skipped", Engine.Output);
 		Assert.Equal(100, PlayerPrefs.GetInt("coins"));
+		Find<Settings>("Settings").soundon = false;
 		Tap("extracoins");
 		Run("frames 110");
 		Assert.Equal(200, PlayerPrefs.GetInt("coins"));
+		Assert.DoesNotContain("audio: cashiersound", Engine.Output);
 		Assert.Null(Drawn("extracoins"));
 	}
 
