@@ -383,7 +383,7 @@ public class CarController : MonoBehaviour {
                     touchbreak = true;
                 }
 
-                if (settings.currentcontrol == 0 && guiingame.touchwheel.Contains(position))
+                if (settings && settings.currentcontrol == 0 && guiingame.touchwheel.Contains(position))
                 {
                     touchwheel = true;
                     touchID = t.fingerId;
@@ -393,7 +393,7 @@ public class CarController : MonoBehaviour {
                     angle = Vector2.Angle(B, P) - 90;
                     htarget = angle / -90;
                 }
-                if (settings.currentcontrol == 1 && guiingame.touchwheel.Contains(position))
+                if (settings && settings.currentcontrol == 1 && guiingame.touchwheel.Contains(position))
                 {
                     touchwheel = true;
                     touchID = t.fingerId;
@@ -401,7 +401,7 @@ public class CarController : MonoBehaviour {
                     angle = Vector2.Angle(B, P) - 90;
                     htarget = angle / -90;
                 }
-                if(settings.currentcontrol > 1)
+                if(settings && settings.currentcontrol > 1)
                 {
                     if (guiingame.steerlefttouchRect.Contains(position))
                     {

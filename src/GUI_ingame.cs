@@ -338,12 +338,14 @@ public class GUI_ingame : MonoBehaviour {
 			currentTimer += Time.deltaTime;
 
 		// The 50-coin win reward plays after the win panel sets cashiersoundplay. It waits until
-		// the audio source is idle and is paid at most once per load. A new record skips it, since
-		// FixedUpdate sets the record flag first. Only the cashier sound needs sound on.
-		if (cashiersoundplay && !cashiersoundplayed && !recordcashiersoundplay && !GetComponent<AudioSource>().isPlaying) {
+		// the audio source is idle and FixedUpdate has captured the win time, and is paid at most
+		// once per load. A new record skips it, since FixedUpdate sets the record flag with that
+		// time. Only the cashier sound needs sound on.
+		if (cashiersoundplay && !cashiersoundplayed && winTime != 0 && !recordcashiersoundplay && !GetComponent<AudioSource>().isPlaying) {
 			if (settings && settings.soundon)
 				GetComponent<AudioSource>().PlayOneShot(cashiersound);
-			coinscomponent.coinstoadd = 50;
+			if (coinscomponent)
+				coinscomponent.coinstoadd = 50;
 			localcoinstoadd += 50;
 			cashiersoundplayed = true;
 		}
@@ -354,7 +356,8 @@ public class GUI_ingame : MonoBehaviour {
 		}
 		// A new record pays 100 coins once, through a separate field from the 50-coin reward.
 		if (recordcashiersoundplay && !recordcashiersoundplayed) {
-			coinscomponent.coinstoadd1 = 100;
+			if (coinscomponent)
+				coinscomponent.coinstoadd1 = 100;
 			localcoinstoadd += 100;
 			recordcashiersoundplayed = true;
 		}
@@ -515,7 +518,8 @@ public class GUI_ingame : MonoBehaviour {
         {
 			GUI.DrawTexture(coinbackgrRect, coinbackgr);
 			cointextstyle.fontSize = (int)(ratiox*40);
-			GUI.Label (cointextRect, coinscomponent.coins.ToString(), cointextstyle);
+			if (coinscomponent)
+				GUI.Label (cointextRect, coinscomponent.coins.ToString(), cointextstyle);
 			
 			// Reaching the win panel is what releases the 50-coin reward in Update. The flag is
 			// set again on every GUI pass.
@@ -527,10 +531,10 @@ public class GUI_ingame : MonoBehaviour {
             if (winTime != 0)
             {
                 TimeSpan ct = TimeSpan.FromSeconds(winTime);
-				if (!leaderboardposted) {
+				if (!leaderboardposted && leaderboards) {
 					// The leaderboard score is in milliseconds, for example 1:02.345 becomes
 					// 62345. This form drops hours, while leader2 keeps the full total; only
-					// leader is sent, and only once per load.
+					// leader is sent, once per load and only when a LeaderBoards object was found.
 					long leader = ct.Minutes * 60000 + ct.Seconds * 1000 + ct.Milliseconds;
 					long leader2 = (long)ct.TotalMilliseconds;
 					Debug.Log ("Sending leaderboards: " + leader);

@@ -190,6 +190,23 @@ public class RaceTests : Play
 		Assert.Null(Drawn("extracoins"));
 	}
 
+	// Opened alone, as in the editor: no Settings, Coins or LeaderBoards object from the title.
+	[Fact]
+	public void ALevelOpenedAloneDrivesByTouchAndDrawsItsWinPanel()
+	{
+		Engine.Open(1);
+		Run("frames 1");
+		HoldOn("gaspedal");
+		Run("frames 12");
+		Assert.Equal(1, Car().v);
+		Run("release", "trigger Start enter", "frames 10", "key Q", "frames 3");
+		Assert.NotNull(Drawn("Garage"));
+		Assert.NotNull(Drawn("Next"));
+		Tap("Retry");
+		Run("frames 1", "trigger Start enter", "frames 20", "key Q", "frames 3");
+		Assert.Contains(Engine.Drawn, i => i.text.StartsWith("CURRENT: "));
+	}
+
 	[Fact]
 	public void TheLastLevelHasNoNextButton()
 	{
