@@ -73,10 +73,9 @@ public class CarController : MonoBehaviour {
         }
 
         guiingame = Camera.main.GetComponent<GUI_ingame>();
-        var tmpWheelListe = GameObject.FindGameObjectsWithTag("Wheel");
-        foreach (var tmpWheelGo in tmpWheelListe)
+        foreach (var wheel in GameObject.FindGameObjectsWithTag("Wheel"))
         {
-            wheels.Add(tmpWheelGo.transform.GetComponent<WheelInfo>());
+            wheels.Add(wheel.transform.GetComponent<WheelInfo>());
         }
 
         // centerOfMass is in this body's local space, so centerofmass should sit directly under
