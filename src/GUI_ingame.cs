@@ -427,7 +427,6 @@ public class GUI_ingame : MonoBehaviour {
 			breakpedalscale = Mathf.Lerp(breakpedalscale, breakpedalscaletarget, Time.deltaTime*4);
 	
 			Matrix4x4 savedMatrix = GUI.matrix;
-			savedMatrix = GUI.matrix;
 			// The scale acts only on Y around the bottom margin line, so a pressed pedal shrinks
 			// downward toward its base. The matrix is restored right after so later drawing is
 			// unaffected.
@@ -555,10 +554,9 @@ public class GUI_ingame : MonoBehaviour {
                 }
                 else
                 {
-                    // This local string shadows the bestTime field inside this block.
-                    string bestTime = "CURRENT: " + string.Format("{0:00}:{1:00}:{2:000}", ct.Minutes, ct.Seconds, ct.Milliseconds);
+                    string currentTime = "CURRENT: " + string.Format("{0:00}:{1:00}:{2:000}", ct.Minutes, ct.Seconds, ct.Milliseconds);
 					wintextstyle.fontSize = (int) (ratiox*50);
-					GUI.Label(endpanelRect, new GUIContent(bestTime), wintextstyle);
+					GUI.Label(endpanelRect, new GUIContent(currentTime), wintextstyle);
 					GUI.Label(endpanelBestRect, new GUIContent(besttimerFormatted), wintextstyle);
                     
                 }
