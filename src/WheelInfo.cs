@@ -35,11 +35,11 @@ public class WheelInfo : MonoBehaviour
 		{
 		Rigidbody wheel = this.GetComponent<Rigidbody>();
 			
-		// a is the rim speed, and its gap from body speed is the slip. Body speed 10 with rim
-		// speed 5 gives a target of 1.
-		float a = wheel.angularVelocity.magnitude * wheelradius;
+		// The gap between body speed and rim speed is the slip. Body speed 10 with rim speed 5
+		// gives a target of 1.
+		float rimspeed = wheel.angularVelocity.magnitude * wheelradius;
 		
-		skidcalctarget = Mathf.Abs(wheel.velocity.magnitude - a)/5.0f;
+		skidcalctarget = Mathf.Abs(wheel.velocity.magnitude - rimspeed)/5.0f;
 		
 		// The value eases toward the target at a rate of about 5 per second, so it does not jump
 		// between frames.
