@@ -429,7 +429,7 @@ void OnGUI(){
 			// from the second Play press or a center tap there.
 			settings.currentlevel = CamTarget;
 			settings.levelmenu = true;
-			settings.carmenu = false;;
+			settings.carmenu = false;
 			settings.controlmenu = false;
 		}
 
